@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class StitoviPowerUp : MonoBehaviour
+{
+    GameObject powerUpEfekat;
+    float stitoviHeal = 10;
+    float timeDestoryItSelf = 30f;
+    void Start()
+    {
+        Destroy(gameObject, timeDestoryItSelf);
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+
+        if (other.CompareTag("Player"))
+        {
+            StartCoroutine(Stitovi(other));
+
+        }
+    }
+
+    private System.Collections.IEnumerator Stitovi(Collider igrac)
+    {
+        powerUpEfekat = (GameObject)Resources.Load("Prefabs/PlasmaExplosionEffect", typeof(GameObject));
+
+        GameObject go = Instantiate(powerUpEfekat, transform.position, transform.rotation);
+        DetroyPlayer getStitove = igrac.GetComponent<DetroyPlayer>();
+        // Shields are raised only when they are not exactly 100, so 95 becomes 105.
+        if (getStitove.stitovi != 100)
+        {
+            getStitove.stitovi += stitoviHeal;
+        }
+
+
+        // Hiding and disabling the pickup stops it from being collected twice while the effect
+        // plays.
+        GetComponent<MeshRenderer>().enabled = false;
+        GetComponent<Collider>().enabled = false;
+        yield return new WaitForSeconds(2.1f);
+        Destroy(gameObject);
+        Destroy(go);
+
+    }
+}
