@@ -14,6 +14,7 @@ public class Laser : MonoBehaviour
     void Start()
     {
         lr.enabled = false;
+        Invoke("IskljuciLaser", laserDownTime);
     }
 
 
@@ -33,8 +34,8 @@ public class Laser : MonoBehaviour
             lr.SetPosition(1, transform.position);
             lr.enabled = true;
             mozePucat = false;
+            Invoke("IskljuciLaser", laserDownTime);
         }
-        Invoke("IskljuciLaser", laserDownTime);
     }
     void IskljuciLaser()
     {
