@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, DontSave = 52 }
+    public enum HideFlags { None, DontSave }
 
     public class Object
     {
@@ -74,7 +74,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
         public static T[] FindObjectsOfType<T>() where T : Object =>
-            Engine.objects.SelectMany(g => g.components.Prepend<Object>(g)).OfType<T>().ToArray();
+            Engine.objects.SelectMany(g => g.components).OfType<T>().ToArray();
     }
 
     public class GameObject : Object
