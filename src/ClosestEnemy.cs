@@ -40,7 +40,7 @@ public class ClosestEnemy : MonoBehaviour
                 trenutniEnemy = go;
             }
         }
-        // Precondition: at least one Enemy-tagged object exists.
-        kraj = trenutniEnemy.transform;
+        // With no Enemy-tagged object the line ends where it starts.
+        kraj = trenutniEnemy != null ? trenutniEnemy.transform : pocetak;
     }
 }

@@ -9,7 +9,12 @@ public class HealthPowerUp : MonoBehaviour
     void Start()
     {
         // Removes itself after 30 s if it is not collected.
-        Destroy(this.gameObject, timeDestoryItSelf);
+        Invoke("Unisti", timeDestoryItSelf);
+    }
+    // The self-destroy is an invoke, so collecting the pickup can cancel it.
+    void Unisti()
+    {
+        Destroy(this.gameObject);
     }
     void OnTriggerEnter(Collider other)
     {
@@ -34,6 +39,7 @@ public class HealthPowerUp : MonoBehaviour
         // Hidden and non-colliding during the 2.1 s effect, so it cannot trigger twice.
         GetComponent<MeshRenderer>().enabled = false;
         GetComponent<Collider>().enabled = false;
+        CancelInvoke();
         yield return new WaitForSeconds(2.1f);
         Destroy(this.gameObject);
         Destroy(eks);

@@ -20,7 +20,7 @@ public class Laser : MonoBehaviour
 
     void Update()
     {
-        pucajLaser(transform.forward * maxDistanca);
+        pucajLaser(transform.position + transform.forward * maxDistanca);
     }
     /// <summary>
     /// mozePucat starts false, so the first draw waits for IskljuciLaser. Each drawn beam stays

@@ -8,7 +8,12 @@ public class PromjenaOruzija : MonoBehaviour
     void Start()
     {
         // The pickup removes itself 30 seconds after spawning if nobody collects it.
-        Destroy(gameObject, timeDestoryItSelf);
+        Invoke("Unisti", timeDestoryItSelf);
+    }
+    // The self-destroy is an invoke, so collecting the pickup can cancel it.
+    void Unisti()
+    {
+        Destroy(gameObject);
     }
 
     private void OnTriggerEnter(Collider other)
@@ -18,8 +23,11 @@ public class PromjenaOruzija : MonoBehaviour
             StartCoroutine(Promjeni(other));
 
         }
-        // This runs for any collider that enters, player or not.
-        Destroy(gameObject, 2f);
+        else
+        {
+            // Any other collider that enters removes the pickup 2 seconds later.
+            Destroy(gameObject, 2f);
+        }
     }
 
     private System.Collections.IEnumerator Promjeni(Collider igrac)
@@ -48,6 +56,7 @@ public class PromjenaOruzija : MonoBehaviour
         // Hiding and disabling the pickup stops a second trigger while the effect plays.
         GetComponent<MeshRenderer>().enabled = false;
         GetComponent<Collider>().enabled = false;
+        CancelInvoke();
         yield return new WaitForSeconds(2.1f);
         Destroy(gameObject);
         Destroy(pickup.gameObject);

@@ -9,7 +9,12 @@ public class SpeedPowerUp : MonoBehaviour
     float timeDestoryItSelf = 30f;
     void Start()
     {
-        Destroy(gameObject, timeDestoryItSelf);
+        Invoke("Unisti", timeDestoryItSelf);
+    }
+    // The self-destroy is an invoke, so collecting the pickup can cancel it.
+    void Unisti()
+    {
+        Destroy(gameObject);
     }
 
     void OnTriggerEnter(Collider other)
@@ -35,6 +40,7 @@ public class SpeedPowerUp : MonoBehaviour
         // The object stays alive but hidden so the coroutine can still undo the boost.
         GetComponent<MeshRenderer>().enabled = false;
         GetComponent<Collider>().enabled = false;
+        CancelInvoke();
         yield return new WaitForSeconds(vrijemeEfekta);
         brzinaPovecaj.brzinaBroda -= powerUpBrzina;
         brzinaPovecaj.brzinaSkretanja -= poerUpRotacija;

@@ -7,7 +7,12 @@ public class StitoviPowerUp : MonoBehaviour
     float timeDestoryItSelf = 30f;
     void Start()
     {
-        Destroy(gameObject, timeDestoryItSelf);
+        Invoke("Unisti", timeDestoryItSelf);
+    }
+    // The self-destroy is an invoke, so collecting the pickup can cancel it.
+    void Unisti()
+    {
+        Destroy(gameObject);
     }
 
     void OnTriggerEnter(Collider other)
@@ -26,10 +31,10 @@ public class StitoviPowerUp : MonoBehaviour
 
         GameObject go = Instantiate(powerUpEfekat, transform.position, transform.rotation);
         DetroyPlayer getStitove = igrac.GetComponent<DetroyPlayer>();
-        // Shields are raised only when they are not exactly 100, so 95 becomes 105.
+        // Shields are raised up to their maximum of 100, so 95 becomes 100.
         if (getStitove.stitovi != 100)
         {
-            getStitove.stitovi += stitoviHeal;
+            getStitove.stitovi = Mathf.Min(getStitove.stitovi + stitoviHeal, 100);
         }
 
 
@@ -37,6 +42,7 @@ public class StitoviPowerUp : MonoBehaviour
         // plays.
         GetComponent<MeshRenderer>().enabled = false;
         GetComponent<Collider>().enabled = false;
+        CancelInvoke();
         yield return new WaitForSeconds(2.1f);
         Destroy(gameObject);
         Destroy(go);

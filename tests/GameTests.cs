@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.PostProcessing;
@@ -10,9 +9,6 @@ using Object = UnityEngine.Object;
 // The engine's state is global, so every test lives in this one class and they run one at a time.
 public class GameTests
 {
-    // ClosestEnemy throws until an enemy exists, which the stand-in prints as the editor would.
-    public GameTests() => Console.SetError(TextWriter.Null);
-
     /// <summary>Loads a scene that example/ builds; in the game the spawners stay off unless kept.</summary>
     static GameObject Load(int scene, params Type[] keep)
     {
@@ -317,6 +313,10 @@ public class GameTests
         Spawn("StitoviHeal", ship.transform.position);
         Frames(1);
         Assert.Equal(60f, hull.stitovi);
+        hull.stitovi = 95f;
+        Spawn("StitoviHeal", ship.transform.position);
+        Frames(1);
+        Assert.Equal(100f, hull.stitovi);
     }
 
     [Fact]
@@ -327,6 +327,12 @@ public class GameTests
         Spawn("SpeedUpPowerUp", ship.transform.position);
         Frames(1);
         Assert.Equal((150f, 90f), (flight.brzinaBroda, flight.brzinaSkretanja));
+        Until(Time.time + 10.1f);
+        Assert.Equal((100f, 60f), (flight.brzinaBroda, flight.brzinaSkretanja));
+        // Collected 25 s after it spawns, past the point where its 30 s self-destroy would cut the boost short.
+        var late = Spawn("SpeedUpPowerUp", new Vector3(0f, 500f, 0f));
+        Until(Time.time + 25f);
+        late.transform.position = ship.transform.position;
         Until(Time.time + 10.1f);
         Assert.Equal((100f, 60f), (flight.brzinaBroda, flight.brzinaSkretanja));
     }
@@ -346,6 +352,9 @@ public class GameTests
     {
         var ship = Load(1);
         var line = Object.FindObjectOfType<ClosestEnemy>().GetComponent<LineRenderer>();
+        ship.transform.position = new Vector3(5f, 0f, 0f);
+        Frames(1);
+        Assert.Equal(ship.transform.position, line.GetPosition(1));
         var near = Still(Spawn("Enemy", new Vector3(0f, 30f, 0f)));
         var far = Still(Spawn("Enemy", new Vector3(0f, 0f, 80f)));
         Frames(2);
@@ -358,14 +367,14 @@ public class GameTests
     [Fact]
     public void LaserLineDrawsOnceDownTimeHasPassed()
     {
-        Load(1);
+        Load(1).transform.position = new Vector3(0f, 20f, 0f);
         var laser = Object.FindObjectOfType<Laser>();
         var line = laser.GetComponent<LineRenderer>();
         Until(0.4f);
         Assert.False(line.enabled);
         Until(0.6f);
         Assert.True(line.enabled);
-        Assert.Equal(laser.transform.position, line.GetPosition(1));
+        Assert.Equal((laser.transform.position + laser.transform.forward * laser.maxDistanca, laser.transform.position), (line.GetPosition(0), line.GetPosition(1)));
     }
 
     [Fact]

@@ -103,6 +103,7 @@ namespace UnityEngine
 
         public static float Abs(float f) => MathF.Abs(f);
         public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
+        public static float Min(float a, float b) => MathF.Min(a, b);
     }
 
     public static class Random
