@@ -44,7 +44,7 @@ public class EnemyMovment : MonoBehaviour
     void PathFinding()
     {
         RaycastHit hit;
-        Vector3 izmjenaPozicije = Vector3.zero;
+        Vector3 izmjenaRotacije = Vector3.zero;
         // Ray origins sit rayCastOffset to the left, right, above and below the centre, and all
         // are cast along forward.
         Vector3 posLijevo= transform.position - transform.right * rayCastOffset;
@@ -58,23 +58,23 @@ public class EnemyMovment : MonoBehaviour
         {
             // This vector is a local Euler rotation: side hits pitch about x, while top and bottom
             // hits yaw about y.
-            izmjenaPozicije += Vector3.right;
+            izmjenaRotacije += Vector3.right;
         }else if (Physics.Raycast(posDesno, transform.forward, out hit,DitekcijaDesnoGore))
         {
-            izmjenaPozicije -= Vector3.right;
+            izmjenaRotacije -= Vector3.right;
         }
         if (Physics.Raycast(posGore, transform.forward, out hit,DitekcijaDesnoGore))
         {
-            izmjenaPozicije -= Vector3.up;
+            izmjenaRotacije -= Vector3.up;
         }else if (Physics.Raycast(posDole, transform.forward, out hit,DitekcijLijevoDole))
         {
-            izmjenaPozicije +=Vector3.up;
+            izmjenaRotacije +=Vector3.up;
         }
-        if(izmjenaPozicije!= Vector3.zero)
+        if(izmjenaRotacije!= Vector3.zero)
         {
             // At kolikoRotirat 50, the enemy turns 50 degrees per second per axis while a ray
             // hits.
-            transform.Rotate(izmjenaPozicije *kolikoRotirat* Time.deltaTime);
+            transform.Rotate(izmjenaRotacije *kolikoRotirat* Time.deltaTime);
         }
         else
         {

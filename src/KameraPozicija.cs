@@ -22,9 +22,9 @@ public class KameraPozicija : MonoBehaviour
 
         // The offset is in ship-local space, so the camera stays 2 up and 10 behind as the ship
         // turns.
-        Vector3 DistancaKamereXxX = lokacijaBroda.position + (lokacijaBroda.rotation * distancaKamere);
+        Vector3 zeljenaPozicija = lokacijaBroda.position + (lokacijaBroda.rotation * distancaKamere);
         // A 0.05 s smoothing time keeps the camera close with a slight lag.
-        Vector3 Pozicija = Vector3.SmoothDamp(kamera.position, DistancaKamereXxX, ref velocity, distancaPravo);
+        Vector3 Pozicija = Vector3.SmoothDamp(kamera.position, zeljenaPozicija, ref velocity, distancaPravo);
         kamera.position = Pozicija;
 
         // Passing the ship's up makes the camera roll with it.

@@ -27,10 +27,10 @@ public class PlayerMomvment : MonoBehaviour
             brod.position += brod.forward * brzinaBroda * Time.deltaTime * Input.GetAxis("Vertical");
         }
         float rotacija = brzinaSkretanja * Time.deltaTime *Input.GetAxis("Horizontal");
-        float rotacija2 = brzinaSkretanja*Time.deltaTime* Input.GetAxis("Pitch");
+        float nagib = brzinaSkretanja*Time.deltaTime* Input.GetAxis("Pitch");
 
         // Pitch turns about local x and Horizontal about local y, at up to 60 degrees per second.
-        brod.Rotate(rotacija2, rotacija, 0);
+        brod.Rotate(nagib, rotacija, 0);
     }
           
     

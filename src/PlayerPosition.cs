@@ -35,8 +35,8 @@ public class PlayerPosition : MonoBehaviour
         // The vector points from the player to this gun. Angle returns 0–180, so only the > 90
         // test decides, meaning the player is ahead.
         Vector3 direction = transform.position - igrac.position;
-        float dot = Vector3.Angle(transform.forward, direction);
-        if (Mathf.Abs(dot) > 90f && Mathf.Abs(dot) < 270f)
+        float ugao = Vector3.Angle(transform.forward, direction);
+        if (Mathf.Abs(ugao) > 90f && Mathf.Abs(ugao) < 270f)
         {
             return true;
         }
@@ -51,14 +51,14 @@ public class PlayerPosition : MonoBehaviour
     {
         // opucaj stays false until the cooldown coroutine ends; fireRate is read at the moment of
         // the shot.
-        StartCoroutine("MyMthod");
+        StartCoroutine("Hladjenje");
         GameObject metakNest = Instantiate(Laser, MetakPojavljanje.transform.position, MetakPojavljanje.transform.rotation);
         pucaj.Play();
         // Enemy bullets expire after 2.5 s.
         Destroy(metakNest, 2.5f);
         opucaj = false;
     }
-    IEnumerator MyMthod()
+    IEnumerator Hladjenje()
     {
         yield return new WaitForSeconds(fireRate);
         opucaj = true;

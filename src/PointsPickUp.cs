@@ -5,11 +5,11 @@ public class PointsPickUp : MonoBehaviour
 {
     GameObject powerUpEfekat;
     float packetPoeni = 100;
-    GameObject PoenPacketSpwaner;
+    GameObject spawnerPaketa;
     void Start()
     {
         // The spawner is found by the object name "PoenPacketSpawner".
-        PoenPacketSpwaner = GameObject.Find("PoenPacketSpawner");
+        spawnerPaketa = GameObject.Find("PoenPacketSpawner");
     }
     void OnTriggerEnter(Collider other)
     {
@@ -30,7 +30,7 @@ public class PointsPickUp : MonoBehaviour
         GetComponent<Collider>().enabled = false;
         yield return new WaitForSeconds(2.1f);
         // The next packet is requested only after the delay.
-        PoenPacketSpwaner.gameObject.GetComponent<PoenPacketSpwaner>().isPickedUp = true;
+        spawnerPaketa.GetComponent<PoenPacketSpwaner>().isPickedUp = true;
         Destroy(this.gameObject);
         Destroy(eks);
     }

@@ -33,7 +33,7 @@ public class PromjenaOruzija : MonoBehaviour
     private System.Collections.IEnumerator Promjeni(Collider igrac)
     {
         powerUpEfekat = (GameObject) Resources.Load("Prefabs/PlasmaExplosionEffect", typeof(GameObject));
-        var pickup = Instantiate(powerUpEfekat, transform.position, transform.rotation);
+        var eks = Instantiate(powerUpEfekat, transform.position, transform.rotation);
         // The damage increase goes only to the Pucanje on the collider's own object, not to those
         // on its children.
         igrac.GetComponent<Pucanje>().PovecajDmg();
@@ -59,6 +59,6 @@ public class PromjenaOruzija : MonoBehaviour
         CancelInvoke();
         yield return new WaitForSeconds(2.1f);
         Destroy(gameObject);
-        Destroy(pickup.gameObject);
+        Destroy(eks);
     }
 }

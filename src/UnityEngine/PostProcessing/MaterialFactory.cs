@@ -45,8 +45,8 @@ namespace UnityEngine.PostProcessing
 
         public void Dispose()
         {
-            foreach (var cmd in m_Materials)
-                GraphicsUtils.Destroy(cmd.Value);
+            foreach (var pair in m_Materials)
+                GraphicsUtils.Destroy(pair.Value);
 
             m_Materials.Clear();
         }
