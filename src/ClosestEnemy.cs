@@ -20,7 +20,7 @@ public class ClosestEnemy : MonoBehaviour
         // position.
         line.SetPosition(0,pocetak.position);
         NajbliziEnemy();
-        line.SetPosition(1, kraj.transform.position);
+        line.SetPosition(1, kraj.position);
 
     }
     /// <summary>

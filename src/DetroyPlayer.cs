@@ -23,7 +23,6 @@ public class DetroyPlayer : MonoBehaviour
         ShiledImage.fillAmount = stitovi / 100;
         if (health <= 0)
         {
-            Scene currentS = SceneManager.GetActiveScene();
             // Difficulty was raised on the loaded enemy prefabs, so it is reset before the scene
             // changes.
             skripta = transform.gameObject.GetComponent<HighScorePonasanje>();
@@ -36,7 +35,7 @@ public class DetroyPlayer : MonoBehaviour
             finalTimeText = "TIME: " + finalTime;
             finalScoreText = "SCORE: " + finalScore.ToString();
             // The game-over scene must come right after this one in build order.
-            SceneManager.LoadScene(currentS.buildIndex +1);
+            SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex +1);
         }
 
     }

@@ -16,8 +16,7 @@ public class GameOverScript : MonoBehaviour
     public void goMainManu()
     {
 
-        Scene currentS = SceneManager.GetActiveScene();
         // The main menu must sit two build indices before this scene.
-        SceneManager.LoadScene(currentS.buildIndex -2);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex -2);
     }
 }

@@ -24,8 +24,7 @@ public class KameraPozicija : MonoBehaviour
         // turns.
         Vector3 zeljenaPozicija = lokacijaBroda.position + (lokacijaBroda.rotation * distancaKamere);
         // A 0.05 s smoothing time keeps the camera close with a slight lag.
-        Vector3 Pozicija = Vector3.SmoothDamp(kamera.position, zeljenaPozicija, ref velocity, distancaPravo);
-        kamera.position = Pozicija;
+        kamera.position = Vector3.SmoothDamp(kamera.position, zeljenaPozicija, ref velocity, distancaPravo);
 
         // Passing the ship's up makes the camera roll with it.
         kamera.LookAt(lokacijaBroda, lokacijaBroda.up);

@@ -5,9 +5,8 @@ public class MainManu : MonoBehaviour
 {
 	public void PlayGame()
     {
-        Scene currentS = SceneManager.GetActiveScene();
         // The game scene must follow the menu in build order.
-        SceneManager.LoadScene(currentS.buildIndex +1);
+        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex +1);
     }
     public void Quit()
     {
