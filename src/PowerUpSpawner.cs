@@ -36,8 +36,7 @@ public class PowerUpSpawner : MonoBehaviour
     {
         Vector3 rng = new Vector3(Random.Range(-spawnrange, spawnrange), Random.Range(-spawnrange, spawnrange), Random.Range(-spawnrange, spawnrange));
         pozicijaSpwana = player.transform.position + rng;
-        // The integer Random.Range excludes 4, so the index is 0–3; adding a prefab needs this
-        // bound raised.
-        Instantiate(powerUpovi[Random.Range(0,4)], pozicijaSpwana, Quaternion.identity);
+        // The integer Random.Range excludes its upper bound, so the index is 0–3.
+        Instantiate(powerUpovi[Random.Range(0, powerUpovi.Count)], pozicijaSpwana, Quaternion.identity);
     }
 }
